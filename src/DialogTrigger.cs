@@ -39,6 +39,7 @@ public class DialogTrigger : MonoBehaviour {
         if (Input.GetButtonDown("Submit") && open && index == dialogText[curDia].Length)
         {
             DialogWindow.SetActive(false);
+            open = false;
             // index goes back to 0 here, not 1, because curStr is also cleared.
             index = 0;
             curStr = string.Empty;

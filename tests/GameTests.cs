@@ -245,7 +245,7 @@ public class GameTests
     }
 
     [Fact]
-    public void DialogTypesALineAndSubmitClosesIt()
+    public void DialogTypesALineSubmitClosesItAndTheNextEntryShowsTheNextLine()
     {
         Load("main");
         DialogTrigger dialog = Get<DialogTrigger>("DialogTrigger");
@@ -265,6 +265,14 @@ public class GameTests
         Input.PressButton("Submit");
         Step();
         Assert.False(window.activeSelf);
+        Put("Player", 0, 0);
+        Step();
+        Put("Player", 19, 0);
+        Step();
+        Assert.True(window.activeSelf);
+        Assert.Same(dialog.avatars[1], window.GetComponentsInChildren<Image>()[1].sprite);
+        Assert.Equal(dialog.names[1], window.GetComponentsInChildren<Text>()[1].text);
+        Assert.Equal(dialog.dialogText[1].Substring(0, 1), body.text);
     }
 
     [Fact]
