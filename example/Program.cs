@@ -78,6 +78,7 @@ static class Program
         Put(player, 2, 0);
         Run(1);
         Console.WriteLine($"gun: HandMove enabled {player.GetComponent<HandMove>().enabled}, hand shown {hand.activeSelf}, gun shown {gun.activeSelf}");
+        // The camera drifts back within its dead zone, so that the mouse points where it is set.
         Run(300);
         Vector3 at = hand.transform.position;
         Mouse(at.x - 2, at.y + 2);
