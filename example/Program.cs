@@ -94,7 +94,8 @@ static class Program
             Mouse(x, 0.2f);
             Run(1);
         }
-        string held = $"beam shown {hand.GetComponent<LineRenderer>().enabled}, box at {box.transform.position.x} gripped {box.GetComponent<SpriteRenderer>().material == beam.mats[1]}";
+        LineRenderer ray = hand.GetComponent<LineRenderer>();
+        string held = $"beam shown {ray.enabled} ending at {ray.GetPosition(1).x}, box at {box.transform.position.x} gripped {box.GetComponent<SpriteRenderer>().material == beam.mats[1]}";
         Input.SetMouseButton(0, false);
         Run(1);
         Console.WriteLine($"beam: {held}; let go, magnet look {box.GetComponent<SpriteRenderer>().material == beam.mats[0]}, "
