@@ -34,8 +34,8 @@ public class PlayerMovement : MonoBehaviour {
         animator.SetFloat("speed", Mathf.Abs(Input.GetAxis("Horizontal")));                                                                     //Uklada posledni rychlostni hodnotu pohybu
 
         Vector2 vel = rg.velocity;
-        // Input sets velocity only below 14, so faster outside pushes are kept.
-        if (vel.x < 14)
+        // Input sets velocity only while speed is below 14, so faster outside pushes either way are kept.
+        if (Mathf.Abs(vel.x) < 14)
         {
             rg.velocity = new Vector2(Input.GetAxis("Horizontal") * speed, rg.velocity.y);
         }
