@@ -6,9 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class Blank : MonoBehaviour
 {
-    public Blank()
-    {
-    }
     // Start is called before the first frame update
     void Start()
     {
