@@ -34,7 +34,7 @@ public class MatterManipulator : MonoBehaviour {
         {
             lr.enabled = true;
             // The ray ends at the cursor, so props past it are not caught.
-            hit = Physics2D.Raycast(transform.position, (Vector2)(mousepos - transform.position), Vector2.Distance(transform.position, mousepos), lm);
+            hit = Physics2D.Raycast(transform.position, mousepos - transform.position, Vector2.Distance(transform.position, mousepos), lm);
             if (temp != null && aCount > 0)
             {
                 aCount--;
