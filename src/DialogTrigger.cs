@@ -59,8 +59,7 @@ public class DialogTrigger : MonoBehaviour {
         {
             // Fills the rest of the page at once; with letters 90, 30 shown and index 40 on a
             // 100-char line, count is 60 but is cut to 60 left, giving index 100.
-            int count = 0;
-            count = letters - curStr.Length;
+            int count = letters - curStr.Length;
             if (index + count <= dialogText[curDia].Length)
             {
                 curStr += dialogText[curDia].Substring(index, count);

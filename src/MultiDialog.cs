@@ -66,8 +66,7 @@ public class MultiDialog : MonoBehaviour {
         }
         else if (Input.GetKeyDown(KeyCode.LeftControl) && open && dialogText[curDia].Length > letters && curStr.Length < letters)
         {
-            int count = 0;
-            count = letters - curStr.Length;
+            int count = letters - curStr.Length;
             if (index + count <= dialogText[curDia].Length)
             {
                 curStr += dialogText[curDia].Substring(index, count);
