@@ -27,10 +27,10 @@ public class Slider : MonoBehaviour {
         float referenceValue = 0.00023f;
         // At max, 0.023 divided by 0.00023 gives 100, and 0.9 times that turns the booster 90
         // degrees.
-        float curRed = transform.localPosition.y / referenceValue; //This is the current value which is the slider's local position
+        float curValue = transform.localPosition.y / referenceValue; //This is the current value which is the slider's local position
                                                                       //divided by the reference value.
 
-        float newRotation = 0.9f * curRed;
+        float newRotation = 0.9f * curValue;
 
         booster.transform.localRotation = Quaternion.Euler(0, 0, newRotation);
     }
