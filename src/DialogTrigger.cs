@@ -57,8 +57,8 @@ public class DialogTrigger : MonoBehaviour {
         }
         else if (Input.GetButtonDown("Submit") && open && dialogText[curDia].Length > letters && curStr.Length < letters)
         {
-            // Fills the rest of the page at once; with letters 90, 30 shown and index 40 on a
-            // 100-char line, count is 60 but is cut to 60 left, giving index 100.
+            // Fills the rest of the page at once, cut short at the line's end; with letters 90,
+            // 30 shown and index 40 on a 100-char line, count is 60, giving index 100.
             int count = letters - curStr.Length;
             if (index + count <= dialogText[curDia].Length)
             {
